@@ -1,0 +1,10 @@
+/// <summary>
+/// The saved progress.
+/// </summary>
+public class SaveData
+{
+    public static SaveData Instance;
+
+    // Highest unlocked level.
+    public int Level = 1;
+}
