@@ -52,6 +52,7 @@ public class LevelTests : GameTest
         Run("wait 2");
         Assert.Equal("Truck", Find("Level1PickPassenger1").transform.parent.name);
         Assert.Equal("Level1", Find("Level1PickPassenger2").transform.parent.name);
+        Assert.False(Active("HUD"));
         Run("wait 2");
         Assert.Equal("Truck", Find("Level1PickPassenger2").transform.parent.name);
         Assert.Equal("Drop the soldiers at the base", TextOf("Instruction"));
@@ -259,10 +260,13 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void AfterARetryTheNewControllerRunsTheLevel()
+    public void RetryRestartsTheLevelWithTheNewController()
     {
         Play(1);
-        Run("click GameController RetryLevel", "wait 0.2");
+        GSF_GameController first = GSF_GameController.instance;
+        Run("touch Truck Level1Pick", "wait 5", "click GameController RetryLevel", "wait 0.2");
+        Assert.True(Active("Level1Pick"));
+        Assert.NotSame(first, GSF_GameController.instance);
         Assert.Same(Find("GameController").GetComponent<GSF_GameController>(), GSF_GameController.instance);
         Run("touch Truck Level1Pick", "wait 5");
         Assert.Equal("Drop the soldiers at the base", TextOf("Instruction"));
