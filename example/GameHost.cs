@@ -127,7 +127,7 @@ public static class GameHost
         promo.skippedGame = new Sprite { name = "PromoIcon1" };
     }
 
-    static GameObject Vehicle(string name, string vehicleName, bool helicopter, Light brakeLight)
+    static GameObject Vehicle(string name, string vehicleName, bool helicopter)
     {
         GameObject vehicle = Make(name, null, 0, 0, false);
         vehicle.layer = 20;
@@ -152,13 +152,12 @@ public static class GameHost
         passengers.DoorAnim = Make(name + "Door", vehicle.transform).AddComponent<Animator>();
         passengers.Camera = Make(name + "LoadingCam", vehicle.transform, 0, 0, false);
         passengers.VehicleName = vehicleName;
-        if (brakeLight != null) brakeLight.transform.parent = vehicle.transform;
         return vehicle;
     }
 
-    static Light BrakeLight(string name)
+    static Light BrakeLight(GameObject vehicle)
     {
-        Light light = Make(name).AddComponent<Light>();
+        Light light = Make(vehicle.name + "BrakeLight", vehicle.transform).AddComponent<Light>();
         light.intensity = 0;
         return light;
     }
@@ -189,11 +188,10 @@ public static class GameHost
         controller.PlayableLevels = 8;
         controller.DelayTime = 1;
 
-        Light truckLight = BrakeLight("TruckBrakeLight"), jeepLight = BrakeLight("JeepBrakeLight");
         controller.Players = new[]
         {
-            Vehicle("Truck", "Truck", false, truckLight), Vehicle("Helicopter", "Heli", true, null), Vehicle("Jeep", "Truck", false, jeepLight),
-            Vehicle("Aeroplane", "Aeroplane", false, null), Vehicle("CargoHelicopter", "Heli", true, null),
+            Vehicle("Truck", "Truck", false), Vehicle("Helicopter", "Heli", true), Vehicle("Jeep", "Truck", false),
+            Vehicle("Aeroplane", "Aeroplane", false), Vehicle("CargoHelicopter", "Heli", true),
         };
         controller.VehicleCam = Make("VehicleCam", null, 0, 0, false).AddComponent<RCC_Camera>();
         controller.HeliCam = Make("HeliCam", null, 0, 0, false).AddComponent<CameraSmoothFollow>();
@@ -209,8 +207,8 @@ public static class GameHost
         dialogues.Timer = UI("Timer", controller.HUD);
         dialogues.Timer_txt = UI("TimerText", dialogues.Timer).AddComponent<Text>();
         BrakeLights brake = UI("BrakeButton", controller.HUD).AddComponent<BrakeLights>();
-        brake.TruckLights = new[] { truckLight };
-        brake.JeepLights = new[] { jeepLight };
+        brake.TruckLights = new[] { BrakeLight(controller.Players[0]) };
+        brake.JeepLights = new[] { BrakeLight(controller.Players[2]) };
         controller.MiniMap = UI("MiniMap", canvas, false);
         controller.Map = controller.MiniMap.AddComponent<bl_MiniMap>();
         controller.CanvasControls = new[] { Panel("TruckControls", canvas), Panel("HeliControls", canvas), Panel("AeroplaneControls", canvas) }.Select(p => p.gameObject).ToArray();

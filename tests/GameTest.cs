@@ -48,6 +48,17 @@ public abstract class GameTest
         Run("touch " + vehicle + " Level" + level + "Pick", "wait 5", "touch " + vehicle + " Level" + level + "Drop", "wait 8");
     }
 
+    // Still playing now, lost within the wait, and LevelFailed shown the controller's DelayTime
+    // (1 s) later.
+    protected static void AssertLostWithin(string seconds)
+    {
+        Assert.Null(Status);
+        Run("wait " + seconds);
+        Assert.Equal("Loose", Status);
+        Run("wait 1");
+        Assert.True(Active("LevelFailed"));
+    }
+
     protected static GameObject Find(string name) { return GameObject.Find(name); }
     protected static bool Active(string name) { return GameObject.Find(name) != null; }
     protected static float Alpha(string name) { return Find(name).GetComponent<CanvasGroup>().alpha; }

@@ -155,11 +155,7 @@ public class LevelTests : GameTest
         Assert.Equal(Color.red, Find("TimerText").GetComponent<UnityEngine.UI.Text>().color);
         Assert.True(Active("CountDownSFX"));
         Run("wait 13.4");
-        Assert.Null(Status);
-        Run("wait 0.2");
-        Assert.Equal("Loose", Status);
-        Run("wait 1");
-        Assert.True(Active("LevelFailed"));
+        AssertLostWithin("0.2");
     }
 
     [Fact]
@@ -185,11 +181,7 @@ public class LevelTests : GameTest
         Run("click Jeep ApplyDamage 60");
         Assert.True(Active("JeepFire"));
         Run("wait 1.4");
-        Assert.Null(Status);
-        Run("wait 0.2");
-        Assert.Equal("Loose", Status);
-        Run("wait 1");
-        Assert.True(Active("LevelFailed"));
+        AssertLostWithin("0.2");
     }
 
     [Fact]
