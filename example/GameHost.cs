@@ -163,7 +163,7 @@ public static class GameHost
     }
 
     // A point with its passengers (Pick) or the spots they walk to (Drop, HalfDrop).
-    static Objective_Data Objective(GameObject level, string tag, int count, float z, string instruction)
+    public static Objective_Data Objective(GameObject level, string tag, int count, float z, string instruction)
     {
         GameObject point = Make(level.name + tag, level.transform, 0, z);
         point.tag = tag;

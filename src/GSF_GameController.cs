@@ -676,17 +676,17 @@ public class GSF_GameController : MonoBehaviour
     // Give rewards to player.
     void GiveRewards()
     {
-        // Sanity Check.
-        if (Levels[Current - 1].RewardLevels[Current -1].RewardInfo.Length > 0)
+        // Every tier lists the same rewards, so the first tier names them. Sanity Check.
+        if (Levels[Current - 1].RewardLevels[0].RewardInfo.Length > 0)
         {
             // Give Rewards.
-            for (int i = 0; i < Levels[Current - 1].RewardLevels[Current - 1].RewardInfo.Length; i++)
+            for (int i = 0; i < Levels[Current - 1].RewardLevels[0].RewardInfo.Length; i++)
             {
                 // The amount is stored in Rewardamount and written to the log.
-                Debug.Log("Reward # " + i + "-> " + (Rewardamount = CalculateRewardAmount(i)) + " " + Levels[Current - 1].RewardLevels[Current-1].RewardInfo[i].RewardType.ToString());
+                Debug.Log("Reward # " + i + "-> " + (Rewardamount = CalculateRewardAmount(i)) + " " + Levels[Current - 1].RewardLevels[0].RewardInfo[i].RewardType.ToString());
             }
         }
-        else if (Levels[Current - 1].RewardLevels[Current - 1].RewardInfo.Length <= 0)
+        else if (Levels[Current - 1].RewardLevels[0].RewardInfo.Length <= 0)
         {
             Debug.LogError("No rewards have been defined in the inspector !");
         }
@@ -747,6 +747,8 @@ public class GSF_GameController : MonoBehaviour
         // Calculate current percentage depending upon timing.
         TimePerct = (LevelTime / ((Levels[Current - 1].Minutes * 60) + Levels[Current - 1].Seconds)) * 100;
 
+        // No tier matching the time gives no reward.
+        reward = 0;
         // Loop to calculate for each possible level combination.
         for (int i = 0; i < Levels[Current - 1].RewardLevels.Length; i++)
         {

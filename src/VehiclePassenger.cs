@@ -258,14 +258,16 @@ public class VehiclePassenger : MonoBehaviour
                 dropHalfPassengers = false;
                 PassengerCount = 0;
                 dropCount = 0;
+                halfPassengersDrop.Clear();
                 CancelInvoke();
             }
             else
             {
                 CancelInvoke();
                 PassengerCount = 0;
-                // A full drop empties the list so the next pick point starts fresh.
+                // A full drop empties the lists so the next pick and drop points start fresh.
                 Passengers.Clear();
+                PassengerDrops.Clear();
             }
         }
 

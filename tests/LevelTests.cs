@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -96,6 +97,25 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LaterDropsSendThePassengersToTheirOwnSpots()
+    {
+        Play(4);
+        // Level 4 given its pick, half drop and drop a second time.
+        GameObject again = new GameObject("Level4Again");
+        again.transform.parent = Find("Level4").transform;
+        Level_Data level = GSF_GameController.instance.Levels[3];
+        level.Objectives = level.Objectives.Concat(new[] { GameHost.Objective(again, "Pick", 4, 160, "Pick"), GameHost.Objective(again, "HalfDrop", 2, 200, "Half"), GameHost.Objective(again, "Drop", 2, 240, "Drop") }).ToArray();
+        GameManager.Instance.Objectives += 3;
+        foreach (string prefix in new[] { "Level4", "Level4Again" })
+            Run("touch Jeep " + prefix + "Pick", "wait 9", "touch Jeep " + prefix + "HalfDrop", "wait 6", "touch Jeep " + prefix + "Drop", "wait 5");
+        GameObject[] halfSpots = level.Objectives[4].FinishPoint.GetComponent<FinishPoint>().Passengers;
+        GameObject[] spots = level.Objectives[5].FinishPoint.GetComponent<FinishPoint>().Passengers;
+        Assert.Equal(halfSpots[1].transform.position, Find("Level4AgainPickPassenger2").transform.position);
+        Assert.Equal(spots[0].transform.position, Find("Level4AgainPickPassenger4").transform.position);
+        Assert.Equal(0, GameManager.Instance.Objectives);
+    }
+
+    [Fact]
     public void CompletingALevelUnlocksAndSavesTheNext()
     {
         Play(1);
@@ -117,6 +137,16 @@ public class LevelTests : GameTest
         PickAndDrop("Truck", 2);
         // About 47 of 60 seconds left: the tier from 67 to 100 percent.
         Assert.Contains("Reward # 0-> 301 Coins", Output.ToString());
+
+        // A rewarding level with fewer tiers than its number.
+        NewRun();
+        Play(2);
+        Level_Data level = GSF_GameController.instance.Levels[1];
+        level.RewardLevels = level.RewardLevels.Skip(2).ToArray();
+        Output.GetStringBuilder().Clear();
+        PickAndDrop("Truck", 2);
+        Assert.Contains("Reward # 0-> 301 Coins", Output.ToString());
+        Assert.True(Active("LevelComplete"));
     }
 
     [Fact]
