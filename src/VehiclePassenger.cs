@@ -149,9 +149,9 @@ public class VehiclePassenger : MonoBehaviour
     }
     void halfPassengerDropFunction(GameObject[] PassengerFromFinishPoint)
     {
-        for (int i = PassengerFromFinishPoint.Length, k = 0; k < i; k++)
+        for (int i = 0; i < PassengerFromFinishPoint.Length; i++)
         {
-            halfPassengersDrop.Add(PassengerFromFinishPoint[k].transform);
+            halfPassengersDrop.Add(PassengerFromFinishPoint[i].transform);
 
         }
     }
